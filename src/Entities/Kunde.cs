@@ -89,6 +89,9 @@ namespace PizzaService.Entities
                 }
             }
         }
+        /// <summary>
+        /// Kept as a string so codes with leading zeros keep them.
+        /// </summary>
         public string PLZ
         {
             get { return m_PLZ; }
@@ -125,6 +128,9 @@ namespace PizzaService.Entities
                 }
             }
         }
+        /// <summary>
+        /// String because house numbers can carry letters, as in "12a".
+        /// </summary>
         public string Hausnummer
         {
             get { return m_Hausnummer; }
