@@ -18,6 +18,7 @@ namespace PizzaService.Model
 				private List<Speise> m_Salat;
 
 				private ObservableCollection<Bestellung> m_Bestellungen;
+				private Bestellung m_Bestellung;
 
 // GET /SET ##########
 				public ObservableCollection<Zutat> Zutaten {
@@ -32,11 +33,17 @@ namespace PizzaService.Model
 						}
 				}
 
-				/// <summary>
-				/// Auto-property without change notification: replacing the current order does not
-				/// update bindings to it.
-				/// </summary>
-				public Bestellung Bestellung { get; set; }
+				public Bestellung Bestellung {
+						get {
+								return m_Bestellung;
+						}
+						set {
+								if (value != m_Bestellung) {
+										m_Bestellung = value;
+										RaisePropertyChanged (() => this.Bestellung);
+								}
+						}
+				}
 
 				public ObservableCollection<Speise> Speisen {
 						get {
