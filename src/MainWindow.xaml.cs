@@ -154,5 +154,32 @@ namespace PizzaService
 								App.Controller.OpenShowOrder (orders.SelectedItem as Bestellung);
 						}
 				}
+
+				/// <summary>
+				/// Narrows the customer list to the customers whose Name or Vorname holds the text.
+				/// </summary>
+				private void TxtCustomerSearchBox_TextChanged (object sender, TextChangedEventArgs e)
+				{
+						string text = TxtCustomerSearchBox.Text;
+						customers.Items.Filter = kunde => matchesCustomer ((Kunde)kunde, text);
+				}
+
+				/// <summary>
+				/// Narrows the order history to the orders whose customer's Name or Vorname holds the text.
+				/// </summary>
+				private void TxtOrderHistorySearch_TextChanged (object sender, TextChangedEventArgs e)
+				{
+						string text = TxtOrderHistorySearch.Text;
+						orders.Items.Filter = bestellung => matchesCustomer (((Bestellung)bestellung).Kunde, text);
+				}
+
+				/// <summary>
+				/// Ignores case; an empty text matches every customer.
+				/// </summary>
+				private static bool matchesCustomer (Kunde kunde, string text)
+				{
+						return kunde.Name.IndexOf (text, StringComparison.OrdinalIgnoreCase) >= 0
+								|| kunde.Vorname.IndexOf (text, StringComparison.OrdinalIgnoreCase) >= 0;
+				}
 		}
 }
