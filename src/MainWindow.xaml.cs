@@ -44,18 +44,18 @@ namespace PizzaService
 						MessageBox.Show (e.ExceptionText);
 				}
 
-				private void MenuItem_Click_1 (object sender, RoutedEventArgs e)
+				private void MenuItemLogin_Click (object sender, RoutedEventArgs e)
 				{
 						Window loginWindow = new LoginWindow ();
 						loginWindow.Show ();
 				}
 
-				private void MenuItem_Click_2 (object sender, RoutedEventArgs e)
+				private void MenuItemExit_Click (object sender, RoutedEventArgs e)
 				{
 						this.Close ();
 				}
 
-				private void MenuItem_Click_3 (object sender, RoutedEventArgs e)
+				private void MenuItemLogout_Click (object sender, RoutedEventArgs e)
 				{
 						App.Controller.Logout ();
 				}
@@ -78,12 +78,12 @@ namespace PizzaService
 						Application.Current.Shutdown ();
 				}
 
-				private void Button_Click_1 (object sender, RoutedEventArgs e)
+				private void BtnNewCustomer_Click (object sender, RoutedEventArgs e)
 				{
 						App.Controller.CreateNewCustomer ();
 				}
 
-				private void Button_Click_2 (object sender, RoutedEventArgs e)
+				private void BtnDeleteCustomer_Click (object sender, RoutedEventArgs e)
 				{
 						if (customers.SelectedItem != null) {
 								Kunde temp = (Kunde)customers.SelectedItem;
@@ -117,7 +117,7 @@ namespace PizzaService
 						}
 				}
 
-				private void BtnAssignToOrdner_Click_1 (object sender, RoutedEventArgs e)
+				private void BtnAssignToOrder_Click_1 (object sender, RoutedEventArgs e)
 				{
 						if (customers.SelectedItem != null) {
 								Kunde temp = (Kunde)customers.SelectedItem;

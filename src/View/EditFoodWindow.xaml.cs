@@ -52,7 +52,7 @@ namespace PizzaService.View
 						this.Close ();
 				}
 
-				private void BtnCancel_CLick (object sender, RoutedEventArgs e)
+				private void BtnCancel_Click (object sender, RoutedEventArgs e)
 				{
 						this.Close ();
 				}
