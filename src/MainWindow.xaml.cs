@@ -66,10 +66,10 @@ namespace PizzaService
 				private void customers_MouseDoubleClick_1 (object sender, MouseButtonEventArgs e)
 				{
 						if (customers.SelectedItem != null) {
-								Kunde temp = (Kunde)customers.SelectedItem;
+								Kunde kunde = (Kunde)customers.SelectedItem;
 								// Looks the customer up by ID in the model's list so the edit
 								// works on that instance; First throws if the ID is not found.
-								App.Controller.OpenEditCustomers (App.Controller.MainViewModel.Kunden.First (p => p.ID == temp.ID));
+								App.Controller.OpenEditCustomers (App.Controller.MainViewModel.Kunden.First (p => p.ID == kunde.ID));
 						}
 				}
 
@@ -86,8 +86,7 @@ namespace PizzaService
 				private void BtnDeleteCustomer_Click (object sender, RoutedEventArgs e)
 				{
 						if (customers.SelectedItem != null) {
-								Kunde temp = (Kunde)customers.SelectedItem;
-								App.Controller.DeleteCustomer (temp);
+								App.Controller.DeleteCustomer ((Kunde)customers.SelectedItem);
 						}
 				}
 
@@ -99,8 +98,7 @@ namespace PizzaService
 				{
 						if (e.OriginalSource is Button) {
 								Button btn = (e.OriginalSource as Button);
-								var food = btn.DataContext;
-								App.Controller.OpenEditFood (food, btn.Name);
+								App.Controller.OpenEditFood (btn.DataContext, btn.Name);
 						}
 				}
 
@@ -112,16 +110,14 @@ namespace PizzaService
 				{
 						if (e.OriginalSource is Button) {
 								Button btn = (e.OriginalSource as Button);
-								var food = btn.DataContext;
-								App.Controller.RemoveFood (food);
+								App.Controller.RemoveFood (btn.DataContext);
 						}
 				}
 
 				private void BtnAssignToOrder_Click_1 (object sender, RoutedEventArgs e)
 				{
 						if (customers.SelectedItem != null) {
-								Kunde temp = (Kunde)customers.SelectedItem;
-								App.Controller.AssignCustomerToOrder (temp);
+								App.Controller.AssignCustomerToOrder ((Kunde)customers.SelectedItem);
 								// Switches back to the first tab (Order) after assigning.
 								MainTabControl.SelectedIndex = 0;
 						}

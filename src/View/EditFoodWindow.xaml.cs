@@ -30,8 +30,7 @@ namespace PizzaService.View
 				{
 						if (e.OriginalSource is Button) {
 								Button btn = (e.OriginalSource as Button);
-								var zut = btn.DataContext;
-								App.Controller.AddExtraZutat (zut);
+								App.Controller.AddExtraZutat (btn.DataContext);
 						}
 				}
 
@@ -39,8 +38,7 @@ namespace PizzaService.View
 				{
 						if (e.OriginalSource is Button) {
 								Button btn = (e.OriginalSource as Button);
-								var zut = btn.DataContext;
-								App.Controller.RemoveExtraZutat (zut);
+								App.Controller.RemoveExtraZutat (btn.DataContext);
 						}
 				}
 
